@@ -1,0 +1,10 @@
+using Xunit;
+
+public class GameTests
+{
+    [Fact]
+    public void Placeholder()
+    {
+        Assert.True(true);
+    }
+}
