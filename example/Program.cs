@@ -41,11 +41,11 @@ public static class Program
                     break;
                 case "tap":
                     Vector3 spot = new Vector3(0, 0.5f);
-                    Drag(spot, spot);
+                    Drag(spot, spot, false);
                     break;
                 case "drag":
                     string[] points = argument.Split(' ', StringSplitOptions.RemoveEmptyEntries);
-                    Drag(Point(points[0]), Point(points[1]));
+                    Drag(Point(points[0]), Point(points[1]), true);
                     break;
                 case "press":
                     Press(argument);
@@ -87,7 +87,7 @@ public static class Program
     }
 
     /// <summary>Press on from, move to to over a few frames, release there.</summary>
-    static void Drag(Vector3 from, Vector3 to)
+    static void Drag(Vector3 from, Vector3 to, bool showBin)
     {
         Camera camera = Camera.main;
         Input.Press(camera.WorldToScreenPoint(from));
@@ -97,8 +97,11 @@ public static class Program
             Input.mousePosition = camera.WorldToScreenPoint(from + (to - from) * (i / 5f));
             Frames(1);
         }
-        Animator bin = UnityEngine.Object.FindObjectOfType<Garbage>().GetComponent<Animator>();
-        Console.WriteLine("  before the release: bin animator trigger " + (bin.lastTrigger ?? "-"));
+        if (showBin)
+        {
+            Animator bin = UnityEngine.Object.FindObjectOfType<Garbage>().GetComponent<Animator>();
+            Console.WriteLine("  before the release: bin animator trigger " + (bin.lastTrigger ?? "-"));
+        }
         Input.Release();
         Frames(2);
     }
@@ -131,8 +134,10 @@ public static class Program
 
     static void Show()
     {
-        Slider slider = UnityEngine.Object.FindObjectOfType<Slider>();
-        Console.WriteLine($"coins {Hangar.coins} | hangar level {Hangar.levelHangar} | experience {slider.value}/{slider.maxValue} | wave {ManagerWaves.numberWave} | mode {Hangar.GetGameMode()} | camera {Camera.main.transform.position}");
+        Console.WriteLine($"coins {Hangar.coins} | hangar level {Hangar.levelHangar} | experience {Hangar.expHangar} | wave {ManagerWaves.numberWave} | mode {Hangar.GetGameMode()} | camera {Camera.main.transform.position}");
+        Console.WriteLine("slots " + string.Join(" | ", SlotPlayer.GetSlots().Concat(SlotHangar.GetSlots()).Select(s => SlotName(s) + " " + s.GetComponent<SpriteRenderer>().sprite.name)));
+        Console.WriteLine("flying " + string.Join(", ", Engine.SceneObjects.Where(o => o.transform.parent == null && o.name.EndsWith("(Clone)") && o.GetComponent<Spaceship>() == null && o.GetComponent<EnemyShip>() == null && o.GetComponent<Boss>() == null)
+            .GroupBy(o => o.name.Replace("(Clone)", "")).Select(g => g.Key + " x" + g.Count())));
         foreach (Spaceship ship in UnityEngine.Object.FindObjectsOfType<Spaceship>())
         {
             Console.WriteLine($"ship {ship.name.Replace("(Clone)", "")} level {ship.level + 1} slot {SlotName(ship.GetSlot())} at {(Vector2)ship.transform.position}{(ship.IsMove() ? " moving" : "")}");
