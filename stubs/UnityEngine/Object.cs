@@ -51,7 +51,7 @@ namespace UnityEngine
 
         public static GameObject Instantiate(GameObject original)
         {
-            return Engine.Clone(original);
+            return Instantiate(original, null);
         }
 
         public static GameObject Instantiate(GameObject original, Transform parent)
@@ -63,7 +63,7 @@ namespace UnityEngine
 
         public static GameObject Instantiate(GameObject original, Vector3 position, Quaternion rotation)
         {
-            GameObject clone = Engine.Clone(original, null, false);
+            GameObject clone = Engine.Clone(original, null);
             clone.transform.position = position;
             Engine.WakeTree(clone);
             return clone;
@@ -669,7 +669,7 @@ namespace UnityEngine
             }
         }
 
-        internal static GameObject Clone(GameObject original, Transform parent = null, bool wake = true)
+        internal static GameObject Clone(GameObject original, Transform parent)
         {
             Dictionary<object, object> map = new Dictionary<object, object>();
             GameObject clone = CloneTree(original, map);
@@ -684,10 +684,6 @@ namespace UnityEngine
                 {
                     CopyFields(source, (Component)pair.Value, map);
                 }
-            }
-            if (wake && parent == null)
-            {
-                WakeTree(clone);
             }
             return clone;
         }
