@@ -716,7 +716,8 @@ namespace UnityEngine
         /// point into the copy, curves, gradients and arrays are copied, other references shared.</summary>
         static void CopyFields(Component source, Component target, Dictionary<object, object> map)
         {
-            bool engineType = source.GetType().Namespace != null;
+            string space = source.GetType().Namespace ?? "";
+            bool engineType = space.StartsWith("UnityEngine") || space == "TMPro";
             for (Type t = source.GetType(); t != typeof(MonoBehaviour) && t != typeof(Component) && t != typeof(Behaviour); t = t.BaseType)
             {
                 foreach (FieldInfo field in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
