@@ -449,7 +449,7 @@ namespace UnityEngine
         static readonly Dictionary<(Type, string), MethodInfo> messages = new Dictionary<(Type, string), MethodInfo>();
 
         /// <summary>Every live object of the scene, in creation order.</summary>
-        public static IEnumerable<GameObject> SceneObjects
+        public static List<GameObject> SceneObjects
         {
             get { return objects.Where(o => o.inScene).ToList(); }
         }
@@ -469,7 +469,7 @@ namespace UnityEngine
             nextFrame.Clear();
             actions.ForEach(a => a());
 
-            List<GameObject> snapshot = SceneObjects.ToList();
+            List<GameObject> snapshot = SceneObjects;
             foreach (GameObject o in snapshot)
             {
                 foreach (MonoBehaviour b in o.components.OfType<MonoBehaviour>().ToList())
