@@ -70,6 +70,10 @@ namespace TMPro
             get { return content; }
             set
             {
+                if ((value ?? "") == content)
+                {
+                    return;
+                }
                 content = value ?? "";
                 ForceMeshUpdate();
                 TMPro_EventManager.TEXT_CHANGED_EVENT.Call(this);
