@@ -9,7 +9,8 @@ using UnityEngine.UI;
 
 /// <summary>
 /// The start: does the host's part only. It registers and loads the scene "Main", steps the frames
-/// and takes one command a line from standard input until quit or the end of the input.
+/// and takes one command a line from standard input until quit or the end of the input; then it
+/// saves PlayerPrefs, as Unity does when a game quits.
 /// </summary>
 public static class Program
 {
@@ -21,7 +22,12 @@ public static class Program
         SceneManager.LoadScene("Main");
         Frames(3);
         Console.WriteLine("Commands: wait S | tap | drag A B | press NAME | show | quit");
+        Commands();
+        PlayerPrefs.Save();
+    }
 
+    static void Commands()
+    {
         string line;
         while ((line = Console.ReadLine()) != null)
         {
@@ -49,7 +55,6 @@ public static class Program
                     break;
                 case "press":
                     Press(argument);
-                    Frames(1);
                     break;
                 case "show":
                     Show();
@@ -106,6 +111,8 @@ public static class Program
         Frames(2);
     }
 
+    /// <summary>A click as a pointer gives it: a press at the button's screen place, a frame, then
+    /// the release with the button's OnClick, and a frame.</summary>
     static void Press(string name)
     {
         if (!MainScene.buttons.TryGetValue(name, out Button button))
@@ -118,7 +125,11 @@ public static class Program
         }
         else
         {
+            Input.Press(button.transform.position);
+            Frames(1);
+            Input.Release();
             button.onClick.Invoke();
+            Frames(1);
         }
     }
 

@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using UnityEngine;
 using AdNetwork;
 
@@ -13,9 +14,24 @@ public class Advertising : MonoBehaviour
 
     static Advertising inst;
 
+    // The running booster of each icon and its end callback.
+    Dictionary<Transform, Coroutine> boosters = new Dictionary<Transform, Coroutine>();
+    Dictionary<Transform, Action> ends = new Dictionary<Transform, Action>();
+
     void Awake()
     {
         inst = this;
+    }
+
+    /// <summary>
+    /// A booster ends with the scene that started it.
+    /// </summary>
+    void OnDestroy()
+    {
+        foreach (Action end in ends.Values)
+        {
+            end();
+        }
     }
 
     public static bool AdsIsLoad()
@@ -42,9 +58,20 @@ public class Advertising : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// A booster started again while it runs lasts its full time from the latest start.
+    /// </summary>
     public static void ShowVideoForBooster(Action start, Action end, Transform icon)
     {
-        ShowVideoForReward(() => inst.StartCoroutine(inst.RunBooster(start, end, icon)));
+        ShowVideoForReward(() =>
+        {
+            if (inst.boosters.TryGetValue(icon, out Coroutine running))
+            {
+                inst.StopCoroutine(running);
+            }
+            inst.ends[icon] = end;
+            inst.boosters[icon] = inst.StartCoroutine(inst.RunBooster(start, end, icon));
+        });
     }
 
     IEnumerator RunBooster(Action start, Action end, Transform icon)
@@ -56,5 +83,7 @@ public class Advertising : MonoBehaviour
 
         end();
         icon.gameObject.SetActive(false);
+        boosters.Remove(icon);
+        ends.Remove(icon);
     }
 }

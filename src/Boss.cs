@@ -81,6 +81,7 @@ public class Boss : MonoBehaviour {
         // Only coinsUpgrade applies here, not coinsBooster. With 8 coins and an upgrade of 1.5,
         // the player gets 12 coins and 12 experience.
         dropCoins *= EnemyShip.coinsUpgrade;
+        AnalyticsHandler.moneyEarnedForWave += (int)dropCoins;
         Hangar.coins += (int)dropCoins;
         Hangar.AddExp((int)dropCoins);
         // The boss ends its wave directly, without checking EnemyShip.enemies.

@@ -94,16 +94,18 @@ public class Hangar : MonoBehaviour
             GameObject ship = Instantiate(ships[typeShip]);
             ship.GetComponent<Spaceship>().level = lvl - 1;
 
-            coins -= priceShip;
-
-            // The count rises before the cheapest level is recomputed, so the button shows the
-            // price of the next purchase.
+            // The count rises before the coins are taken and the cheapest level is recomputed, so
+            // button 0 and the button text follow the price of the next purchase.
             countBoughtShips[typeShip, lvl - 1]++;
+
+            coins -= priceShip;
 
             lvl = CalculateCheapestShip(typeShip, GetCountAvailableShips());
             currentLevelShip[typeShip] = lvl;
 
             UpdateViewButtons();
+
+            AnalyticsHandler.moneySpentForWave += priceShip;
         }
 
         // Both saves run even when there were not enough coins.
@@ -125,9 +127,9 @@ public class Hangar : MonoBehaviour
             GameObject ship = Instantiate(ships[typeShip]);
             ship.GetComponent<Spaceship>().level = lvlShip - 1;
 
-            coins -= priceShip;
-
             countBoughtShips[typeShip, lvlShip - 1]++;
+
+            coins -= priceShip;
 
             lvlShip = CalculateCheapestShip(typeShip, GetCountAvailableShips());
             currentLevelShip[typeShip] = lvlShip;

@@ -44,7 +44,7 @@ public class ItemShopShips : MonoBehaviour
 
     private UI ui;
 
-    void Start()
+    void Awake()
     {
         // The sibling position sets both the shown number and the gray icon index. Reordering the
         // items changes what each one buys, and the gray arrays need an entry for every item.

@@ -88,8 +88,9 @@ public class ManagerWaves : MonoBehaviour
             GameAnalyticsSDK.GameAnalytics.NewDesignEvent("moneySpent", AnalyticsHandler.moneySpentForWave);
             GameAnalyticsSDK.GameAnalytics.NewDesignEvent("currentMoney", Hangar.coins);
 
-            // Taps per second since the previous wave ended. countTouchPerWave is not reset here.
+            // Taps per second since the previous wave ended.
             float averageTapCount = AnalyticsHandler.countTouchPerWave / (Time.time - timeStartWave);
+            AnalyticsHandler.countTouchPerWave = 0;
 
             timeStartWave = Time.time;
 

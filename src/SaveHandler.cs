@@ -28,7 +28,7 @@ public class SaveHandler : MonoBehaviour
 
     /// <summary>
     /// Runs after Hangar has unlocked the slots. Without a save the player starts with one level-1
-    /// ship of type 0.
+    /// ship of type 0. A ship saved without its slot takes the first free one.
     /// </summary>
     void Start()
     {
@@ -38,12 +38,26 @@ public class SaveHandler : MonoBehaviour
             return;
         }
 
+        List<Slot> slots = Slots();
         foreach (string saved in PlayerPrefs.GetString("ships").Split(';').Where(s => s != ""))
         {
             string[] parts = saved.Split(':');
             GameObject prefab = ships.First(s => s.name == parts[0]);
-            Instantiate(prefab).GetComponent<Spaceship>().level = int.Parse(parts[1]);
+            Spaceship ship = Instantiate(prefab).GetComponent<Spaceship>();
+            ship.level = int.Parse(parts[1]);
+            if (parts.Length > 2)
+            {
+                ship.MoveToSlot(slots[int.Parse(parts[2])]);
+            }
         }
+    }
+
+    /// <summary>
+    /// The player slots, then the hangar slots, each in slot order.
+    /// </summary>
+    static List<Slot> Slots()
+    {
+        return SlotPlayer.GetSlots().Concat(SlotHangar.GetSlots()).ToList();
     }
 
     static int[] Read(string key)
@@ -64,20 +78,20 @@ public class SaveHandler : MonoBehaviour
     }
 
     /// <summary>
-    /// Every ship that holds a slot, as its prefab name and level, player slots first, in slot
-    /// order.
+    /// Every ship that holds a slot, as its prefab name, level and slot index in Slots().
     /// </summary>
     public static void SaveShips()
     {
         Spaceship[] all = FindObjectsOfType<Spaceship>();
+        List<Slot> slots = Slots();
         List<string> saved = new List<string>();
 
-        foreach (Slot slot in SlotPlayer.GetSlots().Concat(SlotHangar.GetSlots()))
+        for (int i = 0; i < slots.Count; i++)
         {
-            Spaceship ship = all.FirstOrDefault(s => s.GetSlot() == slot);
+            Spaceship ship = all.FirstOrDefault(s => s.GetSlot() == slots[i]);
             if (ship)
             {
-                saved.Add(ship.name.Replace("(Clone)", "") + ":" + ship.level);
+                saved.Add(ship.name.Replace("(Clone)", "") + ":" + ship.level + ":" + i);
             }
         }
 

@@ -27,7 +27,8 @@ public class Spaceship : MonoBehaviour
     {
         GetComponent<SpriteRenderer>().sprite = sprites[level];
 
-        Slot s = SlotPlayer.GetNotEmployed();
+        // A ship loaded by SaveHandler already holds its saved slot.
+        Slot s = slot ? slot : SlotPlayer.GetNotEmployed();
         if (s == null)
         {
             s = SlotHangar.GetNotEmployed();

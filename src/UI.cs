@@ -122,6 +122,7 @@ public class UI : MonoBehaviour
     public void AddShip(int typeShip, int lvlShip)
     {
         hangar.AddShip(typeShip, lvlShip);
+        ShowMoreShips(typeShip);
     }
 
     public void AddShip(int typeShip)
@@ -305,11 +306,14 @@ public class UI : MonoBehaviour
         }
         if (flag)
         {
-            // Any single upgrade the coins can pay for turns the badge on, even if that upgrade is
-            // already at level 10.
-            if(coins >= PriceDrop() || coins >= PriceAttack() || coins >= PriceRateFire() || coins >= PriceLess())
+            // Any single upgrade below level 10 that the coins can pay for turns the badge on.
+            int[] prices = { PriceAttack(), PriceRateFire(), PriceLess(), PriceDrop() };
+            for (int i = 0; i < prices.Length; i++)
             {
-                active = true;
+                if (levelsUpgrades[i] < 10 && coins >= prices[i])
+                {
+                    active = true;
+                }
             }
         }
         notifyUpgrade.SetActive(active);

@@ -25,9 +25,9 @@ public class JobTests
     [Fact]
     public void FightFiresOnTapKillsEnemiesAndEndsTheWave()
     {
-        Scenario game = new Scenario().Run("wait 0.1", "tap", "show", "wait 3.5", "show", "wait 1", "show", "wait 3", "show");
-        Assert.Contains("flying Projectile x1\n", game.Show(0));
-        Assert.Contains("enemy HP 13.5 at (-1.60, 5.01) healthbar shown", game.Show(1));
+        Scenario game = new Scenario().Run("wait 0.1", "tap", "press Boosters", "show", "wait 1", "show", "wait 3", "show", "wait 3.5", "show");
+        Assert.Contains("flying Projectile x2\n", game.Show(0));
+        Assert.Contains("enemy HP 13.5 at (-1.49, 5.36) healthbar shown", game.Show(1));
         string afterKill = game.Show(2);
         Assert.Contains("coins 15 | hangar level 1 | experience 15 | wave 1", afterKill);
         Assert.Contains("Coin x1", afterKill);
@@ -46,29 +46,36 @@ public class JobTests
         Assert.DoesNotContain("enemy HP", game.Show(0));
         Assert.Contains("Boss Blast x5, Coin x5", game.Show(1));
         Assert.Contains("wave 11 |", game.Show(2));
+        Assert.Contains("moneyEarned 1025 money", game.output);
         Assert.True(Number(game.Show(2), @"coins (\d+)") >= 1025);
     }
 
     [Fact]
     public void BuyingAShipTakesCoinsAndFillsTheNextSlot()
     {
-        string show = new Scenario("coins=I:1000").Run("press AddShip0", "press AddShip1", "wait 1", "show").Show();
-        Assert.Contains("coins 742 |", show);
-        Assert.Contains("ship RapidFire level 1 slot p1", show);
-        Assert.Contains("ship Laser level 1 slot h0", show);
+        string show = new Scenario("coins=I:400").Run("press AddShip1", "press AddShip0", "wait 1", "show").Show();
+        Assert.Contains("coins 142 |", show);
+        Assert.Contains("ship Laser level 1 slot p1", show);
+        Assert.Contains("ship RapidFire level 1 slot h0", show);
         Assert.Contains("AddShip0/Txt Price: text \"367\"", show);
-        Assert.Contains("AddShip0: button on", show);
+        Assert.Contains("AddShip0: button off", show);
     }
 
     [Fact]
     public void ShopListsTenLevelsAndBuysAnAvailableOne()
     {
-        string show = new Scenario("coins=I:100000", "levelHangar=I:3").Run("press Shop1", "show", "press ShopItem3", "press ShopItem4", "wait 1", "show").Show(0);
+        Scenario game = new Scenario("coins=I:1498", "levelHangar=I:3").Run("press Shop0", "show", "press ShopItem3", "press ShopItem1", "press ShopItem4", "wait 1", "show");
+        string show = game.Show(0);
         Assert.Contains("Item 10/Txt Number: text \"#10\"", show);
         Assert.Contains("Item 3/ShopItem3: button on, image Button Normal", show);
         Assert.Contains("Item 4/ShopItem4: button off, image Button Gray", show);
         Assert.Contains("Item 4/Txt Price: text \"2078\"", show);
-        Assert.Contains("ship Laser level 3 slot p1", new Scenario("coins=I:100000", "levelHangar=I:3").Run("press Shop1", "press ShopItem3", "wait 1", "show").Show());
+        Assert.Contains("Item 4/Icon: image RapidFire 4 Gray", show);
+        show = game.Show(1);
+        Assert.Contains("coins 200 |", show);
+        Assert.Contains("ship RapidFire level 3 slot p1", show);
+        Assert.Contains("Item 3/Txt Price: text \"3307\"", show);
+        Assert.Contains("AddShip0: button off", show);
     }
 
     [Fact]
@@ -127,13 +134,19 @@ public class JobTests
     [Fact]
     public void BoosterRunsAfterTheVideoForItsTime()
     {
-        Scenario game = new Scenario().Run("press Boosters", "press BoosterDamage", "wait 1.5", "show", "wait 31", "show");
+        Scenario game = new Scenario().Run("press Boosters", "wait 1", "press BoosterDamage", "wait 1.5", "show",
+            "wait 8.5", "press Boosters", "press BoosterDamage", "wait 21", "show", "wait 10", "show");
         Assert.Contains("Ad: rewarded video watched", game.output);
         string show = game.Show(0);
         Assert.Contains("Icon BoosterDamage: image Icon damage", show);
         Assert.DoesNotContain("Panel Boosters", show);
         Assert.Contains("enemy HP 1.5", show);
-        Assert.DoesNotContain("Icon BoosterDamage", game.Show(1));
+        Assert.Contains("Icon BoosterDamage: image Icon damage", game.Show(1));
+        Assert.DoesNotContain("Icon BoosterDamage", game.Show(2));
+
+        show = new Scenario().Run("wait 1", "press Boosters", "press BoosterDamage", "wait 0.5", "press Restart", "wait 1.5", "show").Show();
+        Assert.Contains("enemy HP 13.5", show);
+        Assert.DoesNotContain("Icon BoosterDamage", show);
     }
 
     [Fact]
@@ -162,6 +175,7 @@ public class JobTests
         Assert.DoesNotContain("Hint Merge", game.Show(5));
         Assert.DoesNotContain("Tutor", game.Show(6));
         Assert.Contains("tutor2=I:1", game.Prefs());
+        Assert.Contains("tutor3=I:1", new Scenario("coins=I:400").Run("press AddShip0").Prefs());
         game.Run("wait 1.5", "show", "press SkipTutor", "show");
         Assert.DoesNotContain("trigger Tutor1", game.Show(0));
         Assert.Contains("Tutor/SkipTutor", game.Show(0));
@@ -171,13 +185,14 @@ public class JobTests
     [Fact]
     public void ProgressIsKeptOverARestartAndARun()
     {
-        Scenario game = new Scenario("coins=I:1000").Run("press AddShip0", "wait 10", "press Restart", "wait 1", "show");
+        Scenario game = new Scenario("coins=I:1000", "levelHangar=I:2").Run("press AddShip0", "wait 1", "drag p0 p2", "wait 10", "press Restart", "wait 1", "show");
         string first = game.Show();
         Assert.Contains("ship RapidFire level 1 slot p1", first);
+        Assert.Contains("ship RapidFire level 1 slot p2", first);
         Assert.Contains("AddShip0/Txt Price: text \"367\"", first);
         string again = game.Run("show").Show();
         Assert.Contains(first.Substring(0, first.IndexOf(" | mode")), again);
-        Assert.Contains("ship RapidFire level 1 slot p1", again);
+        Assert.Contains("ship RapidFire level 1 slot p2", again);
         Assert.Contains("AddShip0/Txt Price: text \"367\"", again);
         Assert.Contains("wave 2 |", again);
     }
@@ -185,25 +200,28 @@ public class JobTests
     [Fact]
     public void AdButtonsTurnOnOnceAVideoIsLoaded()
     {
-        string show = new Scenario().Run("press Boosters", "show").Show();
-        Assert.Contains("BoosterMoney: button on, animator trigger Load", show);
+        Scenario game = new Scenario().Run("press Boosters", "show", "wait 1", "show");
+        Assert.Contains("BoosterMoney: button off", game.Show(0));
+        Assert.Contains("BoosterMoney: button on, animator trigger Load", game.Show(1));
     }
 
     [Fact]
     public void LevelUpTitleShakes()
     {
-        Scenario game = new Scenario("expHangar=I:30").Run("wait 4", "show", "wait 1", "show");
-        int before = Number(game.Show(0), @"LEVEL 2"" shaken (\d+) times");
-        Assert.InRange(Number(game.Show(1), @"LEVEL 2"" shaken (\d+) times") - before, 9, 11);
+        Scenario game = new Scenario("expHangar=I:30", "numberWave=I:3", "ships=S:Laser:4:0").Run("wait 2", "press CloseLevelUp", "wait 2.5", "show", "wait 1", "show");
+        int before = Number(game.Show(0), @"LEVEL 3"" shaken (\d+) times");
+        Assert.InRange(Number(game.Show(1), @"LEVEL 3"" shaken (\d+) times") - before, 9, 11);
     }
 
     [Fact]
     public void AnalyticsEventsCarryTheirValues()
     {
-        string output = new Scenario().Run("press Upgrades", "press CloseUpgrades", "press Boosters", "press BoosterMoney", "wait 8").output;
+        string output = new Scenario("coins=I:400").Run("press Upgrades", "press CloseUpgrades", "press AddShip0", "wait 1", "press Boosters", "press BoosterMoney", "wait 14").output;
         Assert.Contains("Analytics resource Source upgradeMenuOpen 1 upgrade count_open_upgrade_menu", output);
         Assert.Contains("Analytics design boosterMenuOpen 1", output);
         Assert.Contains("Analytics design Booster_moneyUp 1", output);
         Assert.Contains("Analytics resource Source moneyEarned 150 money money_earned_for_wave", output);
+        Assert.Contains("Analytics resource Source moneySpent 129 money money_spent_for_wave", output);
+        Assert.Contains("Analytics design average_tap_count 0\n", output);
     }
 }

@@ -34,18 +34,14 @@ namespace TMPro.Examples
             // Registered here and removed in OnDisable, so a disabled or destroyed component is
             // never called on text changes.
             TMPro_EventManager.TEXT_CHANGED_EVENT.Add(ON_TEXT_CHANGED);
+            // Started here, so the shake runs again each time the text is shown.
+            StartCoroutine(AnimateVertexColors());
         }
 
 
         void OnDisable()
         {
             TMPro_EventManager.TEXT_CHANGED_EVENT.Remove(ON_TEXT_CHANGED);
-        }
-
-
-        void Start()
-        {
-            StartCoroutine(AnimateVertexColors());
         }
 
 
