@@ -14,9 +14,8 @@ public class Advertising : MonoBehaviour
 
     static Advertising inst;
 
-    // The running booster of each icon and its end callback.
-    Dictionary<Transform, Coroutine> boosters = new Dictionary<Transform, Coroutine>();
-    Dictionary<Transform, Action> ends = new Dictionary<Transform, Action>();
+    // The running booster of each icon, with its end callback.
+    Dictionary<Transform, (Coroutine run, Action end)> boosters = new Dictionary<Transform, (Coroutine run, Action end)>();
 
     void Awake()
     {
@@ -28,9 +27,9 @@ public class Advertising : MonoBehaviour
     /// </summary>
     void OnDestroy()
     {
-        foreach (Action end in ends.Values)
+        foreach ((Coroutine run, Action end) booster in boosters.Values)
         {
-            end();
+            booster.end();
         }
     }
 
@@ -65,12 +64,11 @@ public class Advertising : MonoBehaviour
     {
         ShowVideoForReward(() =>
         {
-            if (inst.boosters.TryGetValue(icon, out Coroutine running))
+            if (inst.boosters.TryGetValue(icon, out (Coroutine run, Action end) running))
             {
-                inst.StopCoroutine(running);
+                inst.StopCoroutine(running.run);
             }
-            inst.ends[icon] = end;
-            inst.boosters[icon] = inst.StartCoroutine(inst.RunBooster(start, end, icon));
+            inst.boosters[icon] = (inst.StartCoroutine(inst.RunBooster(start, end, icon)), end);
         });
     }
 
@@ -84,6 +82,5 @@ public class Advertising : MonoBehaviour
         end();
         icon.gameObject.SetActive(false);
         boosters.Remove(icon);
-        ends.Remove(icon);
     }
 }

@@ -28,14 +28,17 @@ public class Spaceship : MonoBehaviour
         GetComponent<SpriteRenderer>().sprite = sprites[level];
 
         // A ship loaded by SaveHandler already holds its saved slot.
-        Slot s = slot ? slot : SlotPlayer.GetNotEmployed();
-        if (s == null)
+        if (slot == null)
         {
-            s = SlotHangar.GetNotEmployed();
-        }
-        if (s)
-        {
-            MoveToSlot(s);
+            Slot s = SlotPlayer.GetNotEmployed();
+            if (s == null)
+            {
+                s = SlotHangar.GetNotEmployed();
+            }
+            if (s)
+            {
+                MoveToSlot(s);
+            }
         }
 
         StartCoroutine(AutoFire());

@@ -295,25 +295,13 @@ public class UI : MonoBehaviour
     public void UpdateNotifyUpgrade(int coins)
     {
         bool active = false;
-        bool flag = false;
-        for (int i = 0; i < levelsUpgrades.Length; i++)
+        // Any single upgrade below level 10 that the coins can pay for turns the badge on.
+        int[] prices = { PriceAttack(), PriceRateFire(), PriceLess(), PriceDrop() };
+        for (int i = 0; i < prices.Length; i++)
         {
-            if (levelsUpgrades[i] < 10)
+            if (levelsUpgrades[i] < 10 && coins >= prices[i])
             {
-                flag = true;
-                break;
-            }
-        }
-        if (flag)
-        {
-            // Any single upgrade below level 10 that the coins can pay for turns the badge on.
-            int[] prices = { PriceAttack(), PriceRateFire(), PriceLess(), PriceDrop() };
-            for (int i = 0; i < prices.Length; i++)
-            {
-                if (levelsUpgrades[i] < 10 && coins >= prices[i])
-                {
-                    active = true;
-                }
+                active = true;
             }
         }
         notifyUpgrade.SetActive(active);
