@@ -10,8 +10,7 @@ public class BtnAdsLoadIndicator : MonoBehaviour
     {
         anim = GetComponent<Animator>();
         btn = GetComponent<Button>();
-        // Stays disabled until an ad is loaded. Nothing ever disables it again after that, and
-        // "Load" is set on every frame while loaded.
+        // Stays disabled while no ad is loaded. "Load" is set on every frame while loaded.
         btn.interactable = false;
     }
     void Update()
@@ -20,6 +19,10 @@ public class BtnAdsLoadIndicator : MonoBehaviour
         {
             anim.SetTrigger("Load");
             btn.interactable = true;
+        }
+        else
+        {
+            btn.interactable = false;
         }
     }
 }

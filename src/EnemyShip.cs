@@ -72,10 +72,12 @@ public class EnemyShip : MonoBehaviour {
         destroyed = true;
         Instantiate(effectDestroy, transform.position, Quaternion.identity);
         Instantiate(effectDestroy2, transform.position, Quaternion.identity);
-        // Frees the slot first, so the re-targeting pass below can give it to another enemy.
+        // Frees the slot and turns the collider off first, so the re-targeting pass below can give
+        // the column to another enemy: the object itself stays until the end of the frame.
         if(slot) {
             slot.SetEmployed(false);
         }
+        collider.enabled = false;
 
         Destroy(gameObject);
         // Removed right away, because Destroy takes effect only at the end of the frame and the

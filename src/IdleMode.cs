@@ -19,12 +19,7 @@ public class IdleMode : MonoBehaviour
             DateTime lastDate = DateTime.Parse( PlayerPrefs.GetString("date") );
             DateTime nowDate = DateTime.Now;
 
-            // Seconds are built from day of year, hour and minute only. Across a year boundary the
-            // difference goes negative, giving no reward.
-            int nowRange = ((nowDate.DayOfYear * 24 + nowDate.Hour) * 60 + nowDate.Minute) * 60;
-            int lastRange = ((lastDate.DayOfYear * 24 + lastDate.Hour) * 60 + lastDate.Minute) * 60;
-
-            int totalTime = nowRange - lastRange;
+            int totalTime = (int)(nowDate - lastDate).TotalSeconds;
 
             float damagePerSecond = 0;
 

@@ -43,6 +43,7 @@ public class Tutor : MonoBehaviour
     private Hangar hangar;
 
     private Action hideTutor;
+    private int boosterMenuOpenSeen;
 
 
 
@@ -126,9 +127,10 @@ public class Tutor : MonoBehaviour
         {
             btnBoosters.SetTrigger("Norm");
         }
-        // Opening the booster menu resets the hint to Idle on every frame.
-        if(AnalyticsHandler.boosterMenuOpen>0)
+        // Each opening of the booster menu resets the hint to Idle once.
+        if(AnalyticsHandler.boosterMenuOpen>boosterMenuOpenSeen)
         {
+            boosterMenuOpenSeen = AnalyticsHandler.boosterMenuOpen;
             btnBoosters.SetTrigger("Norm");
             anim.SetTrigger("Idle");
         }

@@ -389,6 +389,7 @@ public class UI : MonoBehaviour
         // so they must stay plain integers.
         txtsCoinsReward[1].text = (coins * 3).ToString();
         panelReward.transform.Find("Btn x3").gameObject.SetActive(true);
+        panelReward.transform.Find("Btn x3").GetComponent<Button>().interactable = true;
     }
 
     public void TakeCoins()

@@ -176,6 +176,10 @@ public class JobTests
         Assert.DoesNotContain("Tutor", game.Show(6));
         Assert.Contains("tutor2=I:1", game.Prefs());
         Assert.Contains("tutor3=I:1", new Scenario("coins=I:400").Run("press AddShip0").Prefs());
+        string step5 = new Scenario("numberWave=I:15", "tutor1=I:1", "tutor3=I:1", "tutor4=I:1", "ships=S:Laser:9:0;Laser:9:1")
+            .Run("press Boosters", "press CloseBoosters", "wait 4", "show").Show();
+        Assert.Contains("wave 16 |", step5);
+        Assert.Contains("Tutor: animator trigger Tutor5", step5);
         game.Run("wait 1.5", "show", "press SkipTutor", "show");
         Assert.DoesNotContain("trigger Tutor1", game.Show(0));
         Assert.Contains("Tutor/SkipTutor", game.Show(0));

@@ -248,6 +248,8 @@ namespace UnityEngine
 
     public class Behaviour : Component
     {
+        /// <summary>Stand-in only: read by the ray casts alone, which skip a disabled collider.</summary>
+        public bool enabled = true;
     }
 
     public class Transform : Component

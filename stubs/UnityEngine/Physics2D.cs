@@ -7,7 +7,7 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public class Collider2D : Component
+    public class Collider2D : Behaviour
     {
         internal virtual bool Contains(Vector2 point) => false;
 
@@ -74,7 +74,7 @@ namespace UnityEngine
             Vector2 unit = point ? direction : direction / direction.magnitude;
             foreach (Collider2D c in colliders.ToList())
             {
-                if (c.isDestroyed || !c.gameObject.inScene || !c.gameObject.activeInHierarchy)
+                if (c.isDestroyed || !c.enabled || !c.gameObject.inScene || !c.gameObject.activeInHierarchy)
                 {
                     continue;
                 }
