@@ -11,7 +11,7 @@ public class Hangar : MonoBehaviour
 {
     [SerializeField] GameObject[] ships;
 
-    [HeaderAttribute("REFERENCES")]
+    [Header("REFERENCES")]
     [SerializeField] Transform playerShipsRow;
     [SerializeField] Transform targetHangarCamera;
     [SerializeField] Transform targetFightCamera;
@@ -40,20 +40,20 @@ public class Hangar : MonoBehaviour
     Vector3 posFightShips;
     Vector3 posHangarShips;
 
-    [HeaderAttribute("SHIPS PRICE")]
+    [Header("SHIPS PRICE")]
     [SerializeField] float priceByCount = 3;
     [SerializeField] float k_priceByCount = 1.5f;
-    [SpaceAttribute(5)]
+    [Space(5)]
     [SerializeField] float priceByLevel = 5;
     [SerializeField] float k_priceByLevel = 2f;
 
-    [HeaderAttribute("LEVELS HANGAR")]
+    [Header("LEVELS HANGAR")]
     [SerializeField] float expToLevel = 20;
     [SerializeField] float k_expToLevel = 1.2f;
     [SerializeField] int[] levelsForShips = new int[10];
     [SerializeField] int[] levelsForSlots = new int[10];
 
-    [HeaderAttribute("MONEY FOR LEVEL")]
+    [Header("MONEY FOR LEVEL")]
     [SerializeField] float moneyForLevel = 10;
     [SerializeField] float k_moneyForLevel = 0.9f;
     [SerializeField] float multiplierMoney = 150;

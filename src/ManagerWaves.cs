@@ -21,23 +21,23 @@ public class ManagerWaves : MonoBehaviour
 
     static ManagerWaves inst;
 
-    [HeaderAttribute("Health Point Enemies")]
+    [Header("Health Point Enemies")]
     [SerializeField] float k_HpEnemies = 1.1f;
     [SerializeField] float hpEnemies = 24f;
 
-    [HeaderAttribute("Health Point Bosses")]
+    [Header("Health Point Bosses")]
     [SerializeField] float k_HpBosses = 1.1f;
     [SerializeField] float hpBosses = 10f;
 
-    [HeaderAttribute("Count Enemies")]
+    [Header("Count Enemies")]
     [SerializeField] int countEnemies = 6;
     [SerializeField] float k_CountEnemies = 0.4f;
 
-    [HeaderAttribute("Coins")]
+    [Header("Coins")]
     [SerializeField] int countCoins = 30;
     [SerializeField] float k_CountCoins = 0.8f;
 
-    [HeaderAttribute("Coins Boss")]
+    [Header("Coins Boss")]
     [SerializeField] float coinsBoss = 50f;
     [SerializeField] float k_coinsBoss = 1.1f;
 
