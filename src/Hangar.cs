@@ -473,7 +473,7 @@ public class Hangar : MonoBehaviour
     {
         get
         {
-            return PlayerPrefs.HasKey("coins") == true ? PlayerPrefs.GetInt("coins") : 0;
+            return PlayerPrefs.HasKey("coins") ? PlayerPrefs.GetInt("coins") : 0;
         }
         set
         {

@@ -49,7 +49,7 @@ public class SlotHangar : Slot
         {
             // A slot must be both empty and unlocked. The first in sibling order is returned, or
             // null if none.
-            if (slot.employed == false && slot.GetComponent<SlotHangar>().unlock == true)
+            if (slot.employed == false && slot.GetComponent<SlotHangar>().unlock)
                 return slot;
         }
 

@@ -47,7 +47,7 @@ public class SlotPlayer : Slot
         foreach(Slot slot in slotsPlayer)
         {
             // Returns the first slot that is both free and unlocked, or null.
-            if (slot.employed == false && slot.GetComponent<SlotPlayer>().unlock == true)
+            if (slot.employed == false && slot.GetComponent<SlotPlayer>().unlock)
                 return slot;
         }
 

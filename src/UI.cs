@@ -89,7 +89,7 @@ public class UI : MonoBehaviour
         boosters.HideIcons();
         UpdateNotifyUpgrade(Hangar.coins);
         // The add-ship button is enabled only when the coins cover the cheapest ship of type 0.
-        UpdateAvailableButtons(Hangar.coins >= hangar.GetPriceShip(0, hangar.CalculateCheapestShip(0, hangar.GetCountAvailableShips())) ? true : false);
+        UpdateAvailableButtons(Hangar.coins >= hangar.GetPriceShip(0, hangar.CalculateCheapestShip(0, hangar.GetCountAvailableShips())));
     }
 
     void Update()
@@ -163,7 +163,7 @@ public class UI : MonoBehaviour
             ItemShopShips item = panelShopShips.transform.GetChild(0).GetChild(0).GetChild(i).GetComponent<ItemShopShips>();
             float price = hangar.GetPriceShip(typeShip, i + 1);
             Sprite sprite = hangar.GetSpriteShip(typeShip, i + 1);
-            bool available = count >= i ? true : false;
+            bool available = count >= i;
             item.UpdateView(price, available, sprite, typeShip);
         }
     }
@@ -210,7 +210,7 @@ public class UI : MonoBehaviour
     {
         AnalyticsHandler.upgradeMenuOpen += 1;
         GameAnalytics.NewResourceEvent(GAResourceFlowType.Source, "upgradeMenuOpen", AnalyticsHandler.upgradeMenuOpen, "upgrade", "count_open_upgrade_menu");
-        GameAnalytics.NewDesignEvent("upgradeMenuOpen", (float)AnalyticsHandler.upgradeMenuOpen);
+        GameAnalytics.NewDesignEvent("upgradeMenuOpen", AnalyticsHandler.upgradeMenuOpen);
         panelUpgrade.SetActive(true);
         panelUpgrade.transform.GetChild(0).GetComponent<Animator>().SetTrigger("Show");
         UpdateViewItemsUpgrade();
@@ -220,7 +220,7 @@ public class UI : MonoBehaviour
     {
         AnalyticsHandler.boosterMenuOpen += 1;
         GameAnalytics.NewResourceEvent(GAResourceFlowType.Source, "boosterMenuOpen", AnalyticsHandler.boosterMenuOpen, "booster", "booster_menu_open");
-        GameAnalytics.NewDesignEvent("boosterMenuOpen", (float)AnalyticsHandler.boosterMenuOpen);
+        GameAnalytics.NewDesignEvent("boosterMenuOpen", AnalyticsHandler.boosterMenuOpen);
         panelBoosters.SetActive(true);
         panelBoosters.transform.GetChild(0).GetComponent<Animator>().SetTrigger("Show");
     }
@@ -259,7 +259,7 @@ public class UI : MonoBehaviour
             if (levelsUpgrades[i] < 10)
             {
                 txt.text = price.ToString();
-                bool activeBtn = Hangar.coins >= price ? true : false;
+                bool activeBtn = Hangar.coins >= price;
                 txt.transform.parent.GetComponentInChildren<Button>().interactable = activeBtn;
             }
             else
@@ -322,7 +322,7 @@ public class UI : MonoBehaviour
             levelsUpgrades[0]++;
             UpdateViewItemsUpgrade();
             GameAnalytics.NewResourceEvent(GAResourceFlowType.Source, "upgradeMenuBuy", levelsUpgrades[0], "upgrade", "damageUp_Buy");
-            GameAnalytics.NewDesignEvent("damageUp_Buy", (float)levelsUpgrades[0]);
+            GameAnalytics.NewDesignEvent("damageUp_Buy", levelsUpgrades[0]);
         }
     }
 
@@ -336,7 +336,7 @@ public class UI : MonoBehaviour
             levelsUpgrades[1]++;
             UpdateViewItemsUpgrade();
             GameAnalytics.NewResourceEvent(GAResourceFlowType.Source, "upgradeMenuBuy", levelsUpgrades[1], "upgrade", "attackSpeedUp_Buy");
-            GameAnalytics.NewDesignEvent("attackSpeedUp_Buy", (float)levelsUpgrades[1]);
+            GameAnalytics.NewDesignEvent("attackSpeedUp_Buy", levelsUpgrades[1]);
         }
     }
 
@@ -352,7 +352,7 @@ public class UI : MonoBehaviour
             hangar.UpdateViewButtons();
             UpdateViewItemsUpgrade();
             GameAnalytics.NewResourceEvent(GAResourceFlowType.Source, "upgradeMenuBuy", levelsUpgrades[2], "upgrade", "priceDown_Buy");
-            GameAnalytics.NewDesignEvent("priceDown_Buy", (float)levelsUpgrades[2]);
+            GameAnalytics.NewDesignEvent("priceDown_Buy", levelsUpgrades[2]);
         }
     }
 
@@ -366,7 +366,7 @@ public class UI : MonoBehaviour
             levelsUpgrades[3]++;
             UpdateViewItemsUpgrade();
             GameAnalytics.NewResourceEvent(GAResourceFlowType.Source, "upgradeMenuBuy", levelsUpgrades[3], "upgrade", "moneyUp_Buy");
-            GameAnalytics.NewDesignEvent("moneyUp_Buy", (float)levelsUpgrades[3]);
+            GameAnalytics.NewDesignEvent("moneyUp_Buy", levelsUpgrades[3]);
         }
     }
 
