@@ -382,8 +382,7 @@ public class Hangar : MonoBehaviour
         if(expHangar >= inst.GetExpToLevel())
         {
             // The remainder is taken before levelHangar++, so it uses the old level's threshold.
-            int remains = expHangar - inst.GetExpToLevel();
-            expHangar = remains;
+            expHangar -= inst.GetExpToLevel();
 
             // These counts are captured before the level rises so that newly unlocked ships and
             // slots can be detected.

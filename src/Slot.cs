@@ -37,8 +37,6 @@ public class Slot : MonoBehaviour
     /// </summary>
     public void Sort(List<Slot> slots)
     {
-        SiblingIndexComparer comparer = new SiblingIndexComparer();
-
-        slots.Sort(comparer);
+        slots.Sort(new SiblingIndexComparer());
     }
 }
